@@ -230,8 +230,7 @@ public static class Game
         Frames(1);
         print($"[{Scene}] one controller attached; the first button reads \"{Text("Label")}\"; music: {Music()}");
 
-        var buttons = UnityEngine.Object.FindObjectOfType<ButtonManager>();
-        buttons.NewGameBtn();
+        UnityEngine.Object.FindObjectOfType<ButtonManager>().NewGameBtn();
         Frames(1);
         print($"[{Scene}] New Game: Jake is player {PersistentGameMgr.Instance.JakePlayerId}, Ollie is player {PersistentGameMgr.Instance.OlliePlayerId}");
 

@@ -66,6 +66,13 @@ public abstract class EngineTest : IDisposable
         Engine.Frame();
     }
 
+    protected static GameObject Trigger(string name, Vector3 position, Vector3 size)
+    {
+        GameObject go = Game.Box(name, position, size);
+        go.GetComponent<BoxCollider>().isTrigger = true;
+        return go;
+    }
+
     /// <summary>Sets a private [SerializeField] field, as a scene file would.</summary>
     protected static void Serialized(object component, string field, object value) =>
         component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);

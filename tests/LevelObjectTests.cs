@@ -14,13 +14,6 @@ public class LevelObjectTests : EngineTest
         return go;
     }
 
-    static GameObject Trigger(string name, Vector3 position, Vector3 size)
-    {
-        GameObject go = Game.Box(name, position, size);
-        go.GetComponent<BoxCollider>().isTrigger = true;
-        return go;
-    }
-
     [Fact]
     public void ClockBellRingsWithinItsWindowAndTheScreenEffectShowsIt()
     {
@@ -32,14 +25,14 @@ public class LevelObjectTests : EngineTest
             GameObject bell = Game.Make("ClockBell");
             sound = Game.Sound(bell, 0.5f);
             ClockBell clockBell = bell.AddComponent<ClockBell>();
-            clockBell.MinTime = 1;
+            clockBell.MinTime = 2;
             clockBell.RandVariety = 1;
             Game.Make("Camera", Vector3.zero, typeof(Camera)).AddComponent<ScreenFX>().MatScreenFX = material;
         });
         float start = Time.time - 0.02f;
 
         Frames(200, () => sound.isPlaying);
-        Assert.InRange(Time.time - start, 1, 2.02f);
+        Assert.InRange(Time.time - start, 2, 3.02f);
         Assert.Equal(new Vector3(0.3f, 1.5f, 0), material.GetVector("_BellPos"));
         Seconds(0.5f);
         Assert.Equal(0.5f, material.GetFloat("_BellTime"), 0.03);

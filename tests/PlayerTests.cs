@@ -12,13 +12,6 @@ public class PlayerTests : EngineTest
 
     static AudioSource Sound(Component c, int index) => c.GetComponents<AudioSource>()[index];
 
-    static GameObject Trigger(string name, Vector3 position, Vector3 size)
-    {
-        GameObject go = Game.Box(name, position, size);
-        go.GetComponent<BoxCollider>().isTrigger = true;
-        return go;
-    }
-
     /// <summary>A plain level: a floor from -40 to 40, a camera, a finish whose edges are at -15 and 15, and what the test adds.</summary>
     static void Level(Action objects, string name = "test")
     {
@@ -177,10 +170,8 @@ public class PlayerTests : EngineTest
     }
 
     [Theory]
-    [InlineData(false, 1, 0, 1, 0)]
-    [InlineData(false, 0, -1, 0, 1)]
-    [InlineData(true, -100, 0, -1, 0)]
-    [InlineData(true, 0, 100, 0, 1)]
+    [InlineData(false, 1, -1, 0.7071, 0.7071)]
+    [InlineData(true, -100, 100, -0.7071, 0.7071)]
     public void HookAimsWithTheRightStickOrTheMouse(bool mouseShoot, float x, float y, float aimX, float aimY)
     {
         Level(() => Players(Vector3.zero, mouseShoot));
