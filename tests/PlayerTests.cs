@@ -246,26 +246,26 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void WalkingIntoADroppedGunEquipsItWithTheVoiceLineOnlyTheFirstTime()
+    public void WalkingIntoADroppedGunEquipsItWithEachPlayersVoiceLineOnlyTheFirstTime()
     {
         StartRun("intro");
-        Player jake = Number(1);
-        foreach (var (facing, pickUpSound) in new[] { (-1, 4), (1, 6) })
+        // Jake, player 1 with the gun and facing right, stands 3 left of Ollie: a gun thrown toward the other falls between them.
+        foreach (var (dropper, picker, sound) in new[] { (1, 2, 5), (2, 1, 4), (1, 1, 6) })
         {
-            Input.SetAxis("Horizontal1", facing);
+            Input.SetButton("Drop" + dropper, true);
             Engine.Frame();
-            Input.SetButton("Drop1", true);
-            Engine.Frame();
-            Input.SetButton("Drop1", false);
-            Assert.Null(HookOf(jake));
+            Input.SetButton("Drop" + dropper, false);
+            Assert.Null(HookOf(Number(dropper)));
 
-            Frames(300, () => HookOf(jake) != null);
-            Input.SetAxis("Horizontal1", 0);
+            Player player = Number(picker);
+            Input.SetAxis("Horizontal" + picker, picker == 1 ? 1 : -1);
+            Frames(100, () => HookOf(player) != null);
+            Input.SetAxis("Horizontal" + picker, 0);
             Assert.Null(GameObject.Find("DropGun(Clone)"));
-            Assert.Equal(pickUpSound, new[] { 4, 6 }.Single(i => Sound(jake, i).isPlaying));
+            Assert.Equal(sound, new[] { 4, 5, 6 }.Single(i => Sound(player, i).isPlaying));
             Seconds(2);
         }
-        Assert.True(Manager.voGunPickup1Done);
+        Assert.True(Manager.voGunPickup1Done && Manager.voGunPickup2Done);
     }
 
     [Fact]
