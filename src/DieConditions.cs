@@ -9,6 +9,7 @@ public class DieConditions : MonoBehaviour
     public float deathMinY;
     public float deathMaxY;
     public string levelName;
+    private bool retrying;
 
     void FixedUpdate()
     {
@@ -41,11 +42,12 @@ public class DieConditions : MonoBehaviour
         }
 
         //Start this level from beginning
-        if (shouldRetry == true)
+        if (shouldRetry == true && !retrying)
         {
+            retrying = true;
             PersistentGameMgr.Instance.AddDie();
             PersistentGameMgr.Instance.PlayVoTryAgain();
-            // The check runs every physics step until the reload takes effect.
+            // The check runs every physics step until the reload takes effect; only the first counts.
             SceneManager.LoadScene(levelName);
         }
     }

@@ -30,7 +30,7 @@ public class DroppedGun : MonoBehaviour
             if (transform.position.y <= minY)
             {
                 transform.position = spawnPosRef.transform.position;
-                transform.rotation.Set(0, 0, 90, 1);
+                transform.rotation = Quaternion.Euler(0, 0, 90);
                 voTryAgain.Play();
             }
         }

@@ -3,12 +3,14 @@ using UnityEngine;
 public class ElevatorButtonScript : MonoBehaviour
 {
 	public bool buttonPressed;
+	private int playersOnButton;
 
 	void OnTriggerEnter(Collider other)
 	{
 		// Only objects tagged Player press the button.
 		if (other.gameObject.CompareTag("Player"))
 		{
+			++playersOnButton;
 			buttonPressed = true;
 		}
 	}
@@ -17,8 +19,9 @@ public class ElevatorButtonScript : MonoBehaviour
 	{
 		if (other.gameObject.CompareTag("Player"))
 		{
-			// Any single player leaving clears the flag.
-			buttonPressed = false;
+			// The flag clears when the last player on the button leaves.
+			--playersOnButton;
+			buttonPressed = playersOnButton > 0;
 		}
 	}
 }

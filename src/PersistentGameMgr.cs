@@ -38,14 +38,14 @@ public class PersistentGameMgr : MonoBehaviour
         {
             Instance = this;
             DontDestroyOnLoad(gameObject);
-            DontDestroyOnLoad(gameMusic);
-            DontDestroyOnLoad(menuMusic);
 
             AudioSource[] audioSources = GetComponents<AudioSource>();
             // Relies on the AudioSource component order on this object: game, menu, try-again,
             // select, intro.
             gameMusic = audioSources[0];
             menuMusic = audioSources[1];
+            DontDestroyOnLoad(gameMusic);
+            DontDestroyOnLoad(menuMusic);
             voTryAgain = audioSources[2];
             menuSelectSound = audioSources[3];
             introLevelMusic = audioSources[4];
@@ -145,6 +145,8 @@ public class PersistentGameMgr : MonoBehaviour
             menuMusic.Stop();
         if (gameMusic.isPlaying)
             gameMusic.Stop();
+        if (introLevelMusic.isPlaying)
+            introLevelMusic.Stop();
     }
 
     public void PlayVoTryAgain()

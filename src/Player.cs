@@ -122,6 +122,7 @@ public class Player : MonoBehaviour
         // While pulled, input movement and jumping are ignored and movement follows -direction.
         _playerPull = true;
         _hanging = false;
+        _animator.SetBool("Hanging", _hanging);
     }
 
     //Call to stop grappling, hang determines if we should keep hanging afterwards
@@ -334,8 +335,8 @@ public class Player : MonoBehaviour
             if (isSliding)
             {
                 _moveDirection.y -= 4.0f * 9.81f * Time.deltaTime * 2.0f;
-                // Sliding forces a fixed leftward speed, e.g. -500 times the frame time.
-                _moveDirection.x = -250.0f * Time.deltaTime * 2.0f;
+                // Sliding forces a fixed leftward speed of 10 units per second, whatever the frame time.
+                _moveDirection.x = -250.0f * 0.02f * 2.0f;
             }
         }
 
@@ -415,9 +416,8 @@ public class Player : MonoBehaviour
         }
 
 
-        // _lastYPos is set right before being compared, so this check is true whenever 2 seconds
-        // have passed since firing.
-        _lastYPos = transform.position.y;
+        // _lastYPos holds the height of the frame before, so this ends a grapple that has not
+        // moved up or down since then, once 2 seconds have passed since firing.
         if (_grappling && !_hanging)
         {
             //Make sure we can still grab it if we're stuck in it.
@@ -429,6 +429,7 @@ public class Player : MonoBehaviour
                 }
             }
         }
+        _lastYPos = transform.position.y;
 
         if (Input.GetKeyDown(KeyCode.Escape) && PlayerNR == 1)
         {

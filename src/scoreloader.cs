@@ -55,5 +55,6 @@ public class scoreloader : MonoBehaviour
 				scoresVisual[i].GetComponent<Text>().text= minutes.ToString() + ":" + remainingSeconds.ToString();
             }
         }
+        inStreamTemp.Close();
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -199,5 +200,6 @@ public class MenuTests : EngineTest
         Assert.Equal(("BOB", "1:15"), (Text("Name2"), Text("Time2")));
         Assert.Equal(("CID", "2:05"), (Text("Name3"), Text("Time3")));
         Assert.Equal(("JON", "8:50"), (Text("Name10"), Text("Time10")));
+        File.Open("jewels_Data/tcj-scores.txt", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
     }
 }

@@ -223,6 +223,27 @@ public class PlayerTests : EngineTest
         Assert.Equal(lovesBurgers ? 1.4 : 6, jake.transform.position.x, 0.15);
     }
 
+    [Fact]
+    public void APlayerWhoLastFiredLongAgoIsStillPulledUpToTheFatPlayer()
+    {
+        Level(() =>
+        {
+            Game.Box("Pillar", new Vector3(0, 1, 0), new Vector3(1, 2, 4));
+            Spawn spawn = Game.Spawner("SpawnOllie", Game.Ollie, 1, new Vector3(0, 2, 0));
+            spawn.SpawnGun = true;
+            spawn.lovesBurgers = true;
+            Game.Spawner("SpawnJake", Game.Jake, 2, new Vector3(6, 0, 0)).SpawnGun = true;
+        });
+        Player jake = Number(2);
+        Seconds(1);
+
+        Input.SetAxis("RStickVertical1", 0.4f);
+        Fire("RStickHorizontal1", 1);
+        Frames(100, () => jake.IsHanging());
+        Assert.True(jake.IsHanging());
+        Assert.Equal(1.4, jake.transform.position.x, 0.15);
+    }
+
     [Theory]
     [InlineData(0, 1, 2)]
     [InlineData(0, -1, -2)]
