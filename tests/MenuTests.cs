@@ -200,6 +200,7 @@ public class MenuTests : EngineTest
         Assert.Equal(("BOB", "1:15"), (Text("Name2"), Text("Time2")));
         Assert.Equal(("CID", "2:05"), (Text("Name3"), Text("Time3")));
         Assert.Equal(("JON", "8:50"), (Text("Name10"), Text("Time10")));
+        // The screen has let go of the file, so the finish can write it again.
         File.Open("jewels_Data/tcj-scores.txt", FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
     }
 }
