@@ -12,7 +12,7 @@ public class Player : MonoBehaviour
     public float GrapplingSpeed = 10.0f;
     public bool isSliding;
     public bool processHIDInput;
-    private float _timeSinceFire = 1.5f;
+    private float _timeSinceFire = Constants.fireTime;
     public Vector3 HookOffset = new Vector3(0, 3, 0);
     private Vector3 _hookPosition = new Vector3();
     private Vector3 _grappigTarget = new Vector3();
@@ -477,7 +477,7 @@ public class Player : MonoBehaviour
             _timeSinceFire += Time.deltaTime;
             // Fires at most once every 1.5 seconds, only grounded, with no hook out, and trigger
             // above 0.25.
-            if (_timeSinceFire > 1.5f)
+            if (_timeSinceFire > Constants.fireTime)
             {
                 if (!_hook.Active && !_grappling && _controller.isGrounded && (Input.GetAxis("Fire" + PlayerNR)) > 0.25f)
                 {
