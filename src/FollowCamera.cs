@@ -50,10 +50,10 @@ public class FollowCamera : MonoBehaviour
         // Expects the two players found in Start.
         var a = _players[0].transform.position;
         var b = _players[1].transform.position;
-        var one = (a + b) / 2;
+        var midpoint = (a + b) / 2;
         var distance = Vector3.Distance(a, b);
 
-        _targetCamPos = one;
+        _targetCamPos = midpoint;
         // Zoom grows with the players' separation, up to a cap. With the defaults, players 12
         // apart give z = -10 - 12 = -22. The furthest is -35.
         _targetCamPos.z = -MinDistance - Mathf.Min(distance * ZoomFactor, MaxDistance);

@@ -15,7 +15,7 @@ public class Player : MonoBehaviour
     private float _timeSinceFire = Constants.fireTime;
     public Vector3 HookOffset = new Vector3(0, 3, 0);
     private Vector3 _hookPosition = new Vector3();
-    private Vector3 _grappigTarget = new Vector3();
+    private Vector3 _grapplingTarget = new Vector3();
     private Vector3 _grapplingDirection = new Vector3();
     private Vector3 _playerPullDirection = new Vector3();
     private Vector3 _moveDirection = new Vector3();
@@ -251,19 +251,19 @@ public class Player : MonoBehaviour
         droppedObject.transform.position = transform.position;
 
         //need to check the situation where the player is standing near the outer edges
-        float xMarkertwo = GameObject.Find("WinCondition").GetComponent<wincondition>().minXedge;
-        float xMarkerone = GameObject.Find("WinCondition").GetComponent<wincondition>().maxXedge;
+        float minXedge = GameObject.Find("WinCondition").GetComponent<wincondition>().minXedge;
+        float maxXedge = GameObject.Find("WinCondition").GetComponent<wincondition>().maxXedge;
 
         bool dirGotCorrected = false;
         bool cornerfix = false;
 
         // If both edge checks pass, the left-edge rule wins and the gun goes right.
-        if (((droppedObject.transform.position.x + 2.0f) > xMarkerone))
+        if (((droppedObject.transform.position.x + 2.0f) > maxXedge))
         {
             dirGotCorrected = false;
             cornerfix = true;
         }
-        if (((droppedObject.transform.position.x - 2.0f) < xMarkertwo))
+        if (((droppedObject.transform.position.x - 2.0f) < minXedge))
         {
             dirGotCorrected = true;
             cornerfix = true;

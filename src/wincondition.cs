@@ -42,13 +42,13 @@ public class wincondition : MonoBehaviour {
     // Update is called once per trigger physics update
     void FixedUpdate () {
         Scene scene = SceneManager.GetActiveScene();
-        float waarde;
+        float clipLength;
         if (scene.name != "intro" && scene.name != "level6")
         {
-            waarde = levelDone.clip.length;
+            clipLength = levelDone.clip.length;
             // Loads the next scene about one second before the level-done clip ends, e.g. a 4s
             // clip finished at 20s loads at 23s.
-            if (levelFinished && Time.time >= startTime + waarde - 1)
+            if (levelFinished && Time.time >= startTime + clipLength - 1)
             {
                 SceneManager.LoadScene(nextLevelName); 
             }
