@@ -150,7 +150,6 @@ public class Player : MonoBehaviour
         // A zero-length ray checks nothing overhead, so this condition holds for any jump.
         if (!Physics.Raycast(transform.position + HookOffset, Vector3.up, 0))
         {
-            _moveDirection.y = 0;
             _moveDirection.y = JumpSpeed;
             jumpSound.Play();
             _animator.SetTrigger("JumpT");
@@ -365,7 +364,7 @@ public class Player : MonoBehaviour
 
         // Movement is kept on the 2D plane; FixedUpdate also pins Z.
         _moveDirection.z = 0;
-        _controller.Move(_moveDirection * Time.deltaTime); ;
+        _controller.Move(_moveDirection * Time.deltaTime);
 
         //if moving horizontally, we switch the direction
         if (_moveDirection.x > 0.1f)
@@ -384,7 +383,7 @@ public class Player : MonoBehaviour
         {
             scale.z = _InitialZScale;
         }
-        else if (!_Right)
+        else
         {
             scale.z = -_InitialZScale;
         }
@@ -441,11 +440,9 @@ public class Player : MonoBehaviour
     private void LateUpdate()
     {
         //Aim the arm and fire the hook
-        Vector3 playerPos;
-        playerPos = transform.position;
         // Mouse aim uses the player's screen position; the vector from it to the cursor is the
         // aim.
-        playerPos = _camera.WorldToScreenPoint(playerPos);
+        Vector3 playerPos = _camera.WorldToScreenPoint(transform.position);
 
         Vector3 mPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
 
@@ -457,8 +454,7 @@ public class Player : MonoBehaviour
             float stickX = Input.GetAxis("RStickHorizontal" + PlayerNR);
             float stickY = Input.GetAxis("RStickVertical" + PlayerNR);
             //Switch direction based on mouse/stick
-            Vector2 shootDir;
-            shootDir = new Vector2();
+            Vector2 shootDir = new Vector2();
             if (MouseShoot)
             {
                 shootDir.x = (_Right ? 1.0f : -1.0f) * mPos.x;
@@ -484,7 +480,7 @@ public class Player : MonoBehaviour
                     if (_Right)
                         shootDir.x *= -1;
 
-                    _hook.StartGrappling(((_Right) ? -shootDir.normalized : -shootDir.normalized));
+                    _hook.StartGrappling(-shootDir.normalized);
                     gunFireSound.Play();
                     _timeSinceFire = 0;
                 }

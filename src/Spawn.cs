@@ -16,7 +16,7 @@ public class Spawn : MonoBehaviour
     //we are spawning a player based on the prefab player
     void Awake()
     {
-        GameObject spawnedPlayer = Instantiate(player, this.transform.position, transform.rotation) as GameObject;
+        GameObject spawnedPlayer = Instantiate(player, this.transform.position, transform.rotation);
         // With no persistent manager, the scene's own playerID and mouseShoot are used.
         if (PersistentGameMgr.Instance == null)
         {
