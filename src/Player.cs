@@ -334,8 +334,8 @@ public class Player : MonoBehaviour
             if (isSliding)
             {
                 _moveDirection.y -= 4.0f * 9.81f * Time.deltaTime * 2.0f;
-                // Sliding forces a fixed leftward speed of 10 units per second, whatever the frame time.
-                _moveDirection.x = -250.0f * 0.02f * 2.0f;
+                // Sliding forces a fixed leftward speed of 10 units per second.
+                _moveDirection.x = -10.0f;
             }
         }
 
